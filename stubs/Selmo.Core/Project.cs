@@ -64,6 +64,12 @@ namespace Selmo.Core
         public Type Type => Type.GetType(DataType, true);
 
         /// <summary>
+        /// The value of a PLC variable of this type that was never written.
+        /// </summary>
+        [XmlIgnore]
+        public object Default => Type.IsValueType ? Activator.CreateInstance(Type) : null;
+
+        /// <summary>
         /// The value that text stands for; throws when it is not one of DataType.
         /// </summary>
         public object Parse(string text)

@@ -27,7 +27,7 @@ namespace Selmo.Core
                 TextBox box = new TextBox();
                 box.Name = parameter.Path;
                 box.Dock = DockStyle.Fill;
-                box.Text = Convert.ToString(item.Value, CultureInfo.InvariantCulture);
+                box.Text = Convert.ToString(item.Value ?? parameter.Default, CultureInfo.InvariantCulture);
                 item.ValueChanged += (sender, e) => box.Text = Convert.ToString(e.Value, CultureInfo.InvariantCulture);
                 // A value the operator changed goes to the PLC on Enter or when the box is left.
                 EventHandler write = (sender, e) =>

@@ -102,15 +102,23 @@ int EnumChildWindows(intptr_t hwnd, WindowEnumProc func, intptr_t lparam)
     return count > 0;
 }
 
+/* A window manager lets go of a top-level window that is reparented away from it and may unmap
+   it, so a window that showed is mapped again once the manager has had time to do so. */
 intptr_t SetParent(intptr_t child, intptr_t parent)
 {
     Window old = 0;
     unsigned int count;
+    XWindowAttributes attributes;
     if (!begin())
         return 0;
-    if (child && parent) {
+    if (child && parent && XGetWindowAttributes(dpy, child, &attributes)) {
         XFree(children(child, &count, &old));
         XReparentWindow(dpy, child, parent, 0, 0);
+        if (attributes.map_state != IsUnmapped) {
+            XSync(dpy, False);
+            usleep(200000);
+            XMapWindow(dpy, child);
+        }
     }
     return end() ? old : 0;
 }

@@ -92,7 +92,7 @@ namespace ElriTor.Tests
 
             Assert.Equal(2, afterSaves.Length);
             Assert.Equal(new[] { afterSaves[0] }, afterDelete);
-            Assert.Equal(new[] { speed + "=1200", parts + "=40" }, File.ReadAllLines(Path.Combine(FormProcessSetValueFilesList.Folder, afterSaves[0])));
+            Assert.Equal(new[] { speed + "=1200", "GVL_Parameters.stPlant.rDrillDepth=0", parts + "=40" }, File.ReadAllLines(Path.Combine(FormProcessSetValueFilesList.Folder, afterSaves[0])));
             Assert.False(File.Exists(Path.Combine(FormProcessSetValueFilesList.Folder, afterSaves[1])));
             Assert.Contains("ADS write: " + parts + " = 40", Writes());
             Assert.Equal(new[] { "Please select a snapshot first." }, refused);

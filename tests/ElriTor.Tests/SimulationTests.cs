@@ -80,6 +80,7 @@ namespace ElriTor.Tests
                 Panel pane = Get<Panel>(Main, "m_pG4A");
                 IntPtr window = Main.GetHandleWindow("DrillingDevice");
                 Assert.Equal(Tuple.Create(pane.Handle.ToInt64(), pane.ClientSize.Width, pane.ClientSize.Height), Window(window));
+                Assert.Contains("Map State: IsViewable", Run("xwininfo", "-id " + window));
                 Assert.InRange(Get<SplitContainer>(Main, "m_splitContainerMain").Panel2.Width, 590, 600);
             }
             finally

@@ -57,14 +57,13 @@ namespace Selmo.Core.Dialogs
         }
 
         /// <summary>
-        /// Writes a line "path=value" for each parameter that has a value on the PLC.
+        /// Writes a line "path=value" for each parameter with its value on the PLC.
         /// </summary>
         private void Save()
         {
             Directory.CreateDirectory(Folder);
             string[] lines = Plant.Parameters
-                .Where(parameter => Plc.Read(parameter.Path) != null)
-                .Select(parameter => parameter.Path + "=" + Convert.ToString(Plc.Read(parameter.Path), CultureInfo.InvariantCulture))
+                .Select(parameter => parameter.Path + "=" + Convert.ToString(Plc.Read(parameter.Path) ?? parameter.Default, CultureInfo.InvariantCulture))
                 .ToArray();
             File.WriteAllLines(Path.Combine(Folder, "Snapshot_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss-fff") + ".txt"), lines);
             ListFiles();
