@@ -14,10 +14,9 @@ namespace ElriTor.Tests
 {
     public class AlarmTests : Hmi
     {
-        private static string[] Entries(Control view)
+        private static string[] Entries(AlarmList list)
         {
-            return view.Controls.OfType<AlarmList>().Concat(new[] { view as AlarmList }).First(l => l != null)
-                .Controls.OfType<ListBox>().Single().Items.Cast<string>().ToArray();
+            return list.Controls.OfType<ListBox>().Single().Items.Cast<string>().ToArray();
         }
 
         [Fact]
@@ -36,7 +35,7 @@ namespace ElriTor.Tests
 
             string line = Get<AlarmLineModern>(Main, "alarmLineModern1").Text;
             Assert.StartsWith("Error occurred while starting unity engine!", line);
-            Assert.Single(Entries(Main.fmAlarm), entry => entry.EndsWith("   " + line));
+            Assert.Single(Entries(Get<AlarmList>(Main.fmAlarm, "m_alarmList")), entry => entry.EndsWith("   " + line));
         }
 
         [Fact]

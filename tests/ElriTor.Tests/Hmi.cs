@@ -47,7 +47,23 @@ namespace ElriTor.Tests
         /// </summary>
         protected void StartHmi(string project = null, Action<string> prepare = null)
         {
-            PrepareHmi(project, prepare);
+            NewFolder(prepare);
+            Directory.SetCurrentDirectory(Folder);
+            Console.SetOut(Output);
+            Controller.plcMainAds = null;
+            Controller.plcMainOpc = null;
+            AlarmServer.CurrentAlarms.Clear();
+            AlarmServer.History.Clear();
+            // Only one FormMain listens to the panel's own reset flag in a run; drop earlier tests' ones.
+            typeof(ItemVariable).GetField("ValueChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(VariablesIntern.bSeqReset, null);
+
+            Start = new FormStart();
+            if (project != null)
+            {
+                Start.ProjectFile = Path.Combine(Folder, "project.xml");
+                File.WriteAllText(Start.ProjectFile, project);
+            }
+            Program.FormStart = Start;
             Start.Show();
             // FormMain's OnShown ends with this history entry.
             PumpUntil(() => AlarmServer.History.Count > 0);
@@ -82,30 +98,6 @@ namespace ElriTor.Tests
         protected static string MainWindow(string command = "")
         {
             return Run("timeout", "20 xdotool search --sync --name \"^ElriTor - Drilling line$\" " + command);
-        }
-
-        /// <summary>
-        /// Lays out the working folder and creates the start form, as StartHmi does, without showing it.
-        /// </summary>
-        protected void PrepareHmi(string project = null, Action<string> prepare = null)
-        {
-            NewFolder(prepare);
-            Directory.SetCurrentDirectory(Folder);
-            Console.SetOut(Output);
-            Controller.plcMainAds = null;
-            Controller.plcMainOpc = null;
-            AlarmServer.CurrentAlarms.Clear();
-            AlarmServer.History.Clear();
-            // Only one FormMain listens to the panel's own reset flag in a run; drop earlier tests' ones.
-            typeof(ItemVariable).GetField("ValueChanged", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(VariablesIntern.bSeqReset, null);
-
-            Start = new FormStart();
-            if (project != null)
-            {
-                Start.ProjectFile = Path.Combine(Folder, "project.xml");
-                File.WriteAllText(Start.ProjectFile, project);
-            }
-            Program.FormStart = Start;
         }
 
         public void Dispose()
