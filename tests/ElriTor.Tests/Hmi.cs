@@ -80,10 +80,12 @@ namespace ElriTor.Tests
         }
 
         /// <summary>
-        /// Starts the program itself in the working folder, as the README does.
+        /// Starts the program itself in the working folder, as the README does, once no main
+        /// window of an earlier test shows, so that the one found later is its own.
         /// </summary>
         protected Process Launch()
         {
+            PumpUntil(() => Run("xdotool", "search --name \"^ElriTor - Drilling line$\"") == "");
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "ElriTor.exe") + "\"");
             info.WorkingDirectory = Folder;
             info.UseShellExecute = false;

@@ -37,7 +37,7 @@ namespace ElriTor.Tests
                 try
                 {
                     Assert.NotEqual("", MainWindow());
-                    using (Process second = Launch())
+                    using (Process second = Process.Start(first.StartInfo))
                     {
                         Assert.True(second.WaitForExit(15000));
                         Assert.Equal(0, second.ExitCode);
