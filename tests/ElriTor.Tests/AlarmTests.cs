@@ -31,7 +31,7 @@ namespace ElriTor.Tests
         [Fact]
         public void SimulationThatCannotStartRaisesAnAlarmInTheLineAndTheView()
         {
-            StartHmi(null, folder => Directory.CreateDirectory(Path.Combine(folder, "Unity")));
+            StartHmi(null, Simulation("Unity", null, false));
 
             string line = Get<AlarmLineModern>(Main, "alarmLineModern1").Text;
             Assert.StartsWith("Error occurred while starting unity engine!", line);

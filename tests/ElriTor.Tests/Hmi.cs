@@ -70,6 +70,32 @@ namespace ElriTor.Tests
         }
 
         /// <summary>
+        /// Lays out a simulation folder: its player from stubs/, the files named and, where
+        /// linked, the link Mono needs to list the folder under its name with a backslash.
+        /// </summary>
+        protected static Action<string> Simulation(string folder, string player, bool linked, params string[] files)
+        {
+            return working =>
+            {
+                string target = Path.Combine(working, folder);
+                Directory.CreateDirectory(target);
+                if (player != null)
+                {
+                    File.Copy(Path.Combine(Stubs, folder, player), Path.Combine(target, player));
+                }
+                foreach (string file in files)
+                {
+                    File.WriteAllText(Path.Combine(target, file), "");
+                }
+                // Mono lists the files of "Boris\\" under that name, backslash and all.
+                if (linked)
+                {
+                    Run("ln", "-s " + folder + " '" + target + @"\'");
+                }
+            };
+        }
+
+        /// <summary>
         /// A new working folder, which prepare lays out.
         /// </summary>
         protected void NewFolder(Action<string> prepare)

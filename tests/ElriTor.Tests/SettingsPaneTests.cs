@@ -16,11 +16,7 @@ namespace ElriTor.Tests
         [Fact]
         public void CloseHmiEndsTheProgramAndItsPlayer()
         {
-            NewFolder(folder =>
-            {
-                Directory.CreateDirectory(Path.Combine(folder, "Unity"));
-                File.Copy(Path.Combine(Stubs, "Unity", "SELMO4Automation.exe"), Path.Combine(folder, "Unity", "SELMO4Automation.exe"));
-            });
+            NewFolder(Simulation("Unity", "SELMO4Automation.exe", false));
             using (Process panel = Launch())
             {
                 try

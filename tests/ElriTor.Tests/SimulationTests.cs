@@ -9,28 +9,6 @@ namespace ElriTor.Tests
 {
     public class SimulationTests : Hmi
     {
-        private static Action<string> Simulation(string folder, string player, bool linked, params string[] files)
-        {
-            return working =>
-            {
-                string target = Path.Combine(working, folder);
-                Directory.CreateDirectory(target);
-                if (player != null)
-                {
-                    File.Copy(Path.Combine(Stubs, folder, player), Path.Combine(target, player));
-                }
-                foreach (string file in files)
-                {
-                    File.WriteAllText(Path.Combine(target, file), "");
-                }
-                // Mono lists the files of "Boris\\" under that name, backslash and all.
-                if (linked)
-                {
-                    Run("ln", "-s " + folder + " '" + target + @"\'");
-                }
-            };
-        }
-
         private static string CommandLine(Process process)
         {
             return File.ReadAllText("/proc/" + process.Id + "/cmdline").Replace('\0', ' ');

@@ -25,15 +25,9 @@ namespace Selmo.Core.Dialogs
             m_tbLong.ReadOnly = true;
             m_tbLong.ScrollBars = ScrollBars.Both;
 
-            Button ok = new Button();
-            ok.Text = "OK";
-            ok.Dock = DockStyle.Bottom;
-            ok.DialogResult = DialogResult.OK;
-            AcceptButton = ok;
-
             Controls.Add(m_tbLong);
             Controls.Add(m_lblShort);
-            Controls.Add(ok);
+            MessageBoxInfo.AddOkButton(this);
         }
 
         public string ShortErrorMessage

@@ -16,14 +16,21 @@ namespace Selmo.Core.Dialogs
             m_lblMessage.Dock = DockStyle.Fill;
             m_lblMessage.TextAlign = ContentAlignment.MiddleCenter;
 
+            Controls.Add(m_lblMessage);
+            AddOkButton(this);
+        }
+
+        /// <summary>
+        /// Docks an OK button at the foot of the dialog, which Enter presses too.
+        /// </summary>
+        internal static void AddOkButton(Form dialog)
+        {
             Button ok = new Button();
             ok.Text = "OK";
             ok.Dock = DockStyle.Bottom;
             ok.DialogResult = DialogResult.OK;
-            AcceptButton = ok;
-
-            Controls.Add(m_lblMessage);
-            Controls.Add(ok);
+            dialog.AcceptButton = ok;
+            dialog.Controls.Add(ok);
         }
 
         public string Message
