@@ -100,9 +100,11 @@ namespace ElriTor.Tests
         public void ScreenshotIsSavedAndTheMessageSaysWhere()
         {
             StartHmi();
+            // The shot copies the screen: wait until the window manager has maximized the window and it is painted.
+            PumpUntil(() => Main.Size == Screen.PrimaryScreen.Bounds.Size);
+            Pump(500);
 
             string message = null;
-            System.Drawing.Size before = Main.Size;
             Settings("m_btTakeScreenshot", form => message = ((MessageBoxInfo)form).Message);
 
             Assert.Equal("Screenshot successfully saved under " + Environment.NewLine + Folder + @"\Screenshots", message);
@@ -110,8 +112,9 @@ namespace ElriTor.Tests
             string shot = Directory.GetFiles(Folder, "*.png").Single(file => file.StartsWith(Path.Combine(Folder, @"Screenshots\Screenshot_")));
             using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(shot))
             {
-                // The window manager may still be maximizing the window.
-                Assert.Contains(image.Size, new[] { before, Main.Size });
+                Assert.Equal(Main.Size, image.Size);
+                // The selected zone button shows in it.
+                Assert.Contains(Enumerable.Range(0, image.Width * image.Height), i => image.GetPixel(i % image.Width, i / image.Width).ToArgb() == System.Drawing.Color.SkyBlue.ToArgb());
             }
         }
 

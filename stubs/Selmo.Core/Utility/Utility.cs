@@ -42,12 +42,15 @@ namespace Selmo.Core.Utility
     public static class Screenshots
     {
         /// <summary>
-        /// An image of the form as it shows.
+        /// An image of the form as it shows on the screen.
         /// </summary>
         public static Image TakeScreenshot(Form form)
         {
             Bitmap image = new Bitmap(form.Width, form.Height);
-            form.DrawToBitmap(image, new Rectangle(Point.Empty, form.Size));
+            using (Graphics graphics = Graphics.FromImage(image))
+            {
+                graphics.CopyFromScreen(form.Location, Point.Empty, form.Size);
+            }
             return image;
         }
     }
