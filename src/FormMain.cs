@@ -142,9 +142,10 @@ namespace ElriTor
                 {
                     borisFound = true;
 
-                    // The Boris path is relative to the current directory, as are the Unity
-                    // executable, logo.png and the Screenshots folder.
-                    var files = Directory.GetFiles("Boris\\");
+                    // The .bsy file is looked up in the matched folder. RTBoris.exe, the Unity
+                    // executable, logo.png and the Screenshots folder are relative to the current
+                    // directory.
+                    var files = Directory.GetFiles(item);
 
                     // Only the first .bsy file is used. Its name without extension is later passed
                     // to RTBoris.exe as the argument.

@@ -31,7 +31,7 @@ namespace ElriTor.Tests
         [Fact]
         public void SimulationThatCannotStartRaisesAnAlarmInTheLineAndTheView()
         {
-            StartHmi(null, Simulation("Unity", null, false));
+            StartHmi(null, Simulation("Unity", null));
 
             string line = Get<AlarmLineModern>(Main, "alarmLineModern1").Text;
             Assert.StartsWith("Error occurred while starting unity engine!", line);

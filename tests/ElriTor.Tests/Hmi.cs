@@ -70,10 +70,9 @@ namespace ElriTor.Tests
         }
 
         /// <summary>
-        /// Lays out a simulation folder: its player from stubs/, the files named and, where
-        /// linked, the link Mono needs to list the folder under its name with a backslash.
+        /// Lays out a simulation folder: its player from stubs/ and the files named.
         /// </summary>
-        protected static Action<string> Simulation(string folder, string player, bool linked, params string[] files)
+        protected static Action<string> Simulation(string folder, string player, params string[] files)
         {
             return working =>
             {
@@ -86,11 +85,6 @@ namespace ElriTor.Tests
                 foreach (string file in files)
                 {
                     File.WriteAllText(Path.Combine(target, file), "");
-                }
-                // Mono lists the files of "Boris\\" under that name, backslash and all.
-                if (linked)
-                {
-                    Run("ln", "-s " + folder + " '" + target + @"\'");
                 }
             };
         }

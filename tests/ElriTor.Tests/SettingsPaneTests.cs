@@ -16,7 +16,7 @@ namespace ElriTor.Tests
         [Fact]
         public void CloseHmiEndsTheProgramAndItsPlayer()
         {
-            NewFolder(Simulation("Unity", "SELMO4Automation.exe", false));
+            NewFolder(Simulation("Unity", "SELMO4Automation.exe"));
             using (Process panel = Launch())
             {
                 try

@@ -27,7 +27,7 @@ namespace ElriTor.Tests
         [Fact]
         public void UnityPlayerRunsInsideThePaneAndFollowsItsSize()
         {
-            StartHmi(null, Simulation("Unity", "SELMO4Automation.exe", false));
+            StartHmi(null, Simulation("Unity", "SELMO4Automation.exe"));
             Panel pane = Get<Panel>(Main, "m_pG4A");
             Process player = Get<Process>(Main, "procG4A");
             try
@@ -50,7 +50,7 @@ namespace ElriTor.Tests
         [Fact]
         public void BorisStartsWithTheBsyFileAndFillsThePane()
         {
-            StartHmi(null, Simulation("Boris", "RTBoris.exe", true, "Drilling.bsy"));
+            StartHmi(null, Simulation("Boris", "RTBoris.exe", "Drilling.bsy"));
             Process boris = Get<Process>(Main, "procBoris");
             try
             {
@@ -71,7 +71,7 @@ namespace ElriTor.Tests
         public void BorisFolderWithoutBsyFileSaysSoAndOpensWithoutThePane()
         {
             Assert.Equal(new[] { "Cannot find a BORIS-File (*.bsy)! Boris intialization aborted." },
-                WithDialogs(() => StartHmi(null, Simulation("Boris", "RTBoris.exe", true))));
+                WithDialogs(() => StartHmi(null, Simulation("Boris", "RTBoris.exe"))));
             Assert.True(Get<SplitContainer>(Main, "m_splitContainerMain").Panel2Collapsed);
             Assert.Null(Get<Process>(Main, "procBoris"));
         }
