@@ -211,7 +211,8 @@ namespace ElriTor
         {
             if (procBoris != null)
             {
-                procBoris.Kill();
+                if (!procBoris.HasExited)
+                    procBoris.Kill();
                 return;
             }
             KillUnity();
@@ -222,9 +223,13 @@ namespace ElriTor
         }
         private void OnClosing(object sender, CancelEventArgs e)
         {
+            // A cancelled close keeps the form, so the simulation stays with it.
+            if (e.Cancel)
+                return;
             if (procBoris != null)
             {
-                procBoris.Kill();
+                if (!procBoris.HasExited)
+                    procBoris.Kill();
                 return;
             }
             KillUnity();
@@ -239,7 +244,7 @@ namespace ElriTor
         {
             try
             {
-                if (procG4A != null)
+                if (procG4A != null && !procG4A.HasExited)
                 {
                     procG4A.Kill();
                 }

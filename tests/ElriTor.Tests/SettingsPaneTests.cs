@@ -13,10 +13,12 @@ namespace ElriTor.Tests
 {
     public class SettingsPaneTests : Hmi
     {
-        [Fact]
-        public void CloseHmiEndsTheProgramAndItsPlayer()
+        [Theory]
+        [InlineData("Unity", "SELMO4Automation.exe", false)]
+        [InlineData("Boris", "RTBoris.exe", true)]
+        public void CloseHmiEndsTheProgramAndItsPlayer(string folder, string player, bool playerEndedFirst)
         {
-            NewFolder(Simulation("Unity", "SELMO4Automation.exe"));
+            NewFolder(Simulation(folder, player, "Drilling.bsy"));
             using (Process panel = Launch())
             {
                 try
@@ -24,6 +26,10 @@ namespace ElriTor.Tests
                     // The player starts at the end of the start-up; a click before that is lost.
                     PumpUntil(() => Run("pgrep", "-f " + Folder) != "");
                     Pump(2000);
+                    if (playerEndedFirst)
+                    {
+                        Run("pkill", "-f " + Folder);
+                    }
                     string window = MainWindow("getwindowgeometry --shell");
                     Func<string, int> value = name => int.Parse(Regex.Match(window, name + @"=(\d+)").Groups[1].Value);
                     int right = value("X") + value("WIDTH"), bottom = value("Y") + value("HEIGHT");

@@ -60,6 +60,9 @@ namespace ElriTor.Tests
                 Assert.Equal(Tuple.Create(pane.Handle.ToInt64(), pane.ClientSize.Width, pane.ClientSize.Height), Window(window));
                 Assert.Contains("Map State: IsViewable", Run("xwininfo", "-id " + window));
                 Assert.InRange(Get<SplitContainer>(Main, "m_splitContainerMain").Panel2.Width, 590, 600);
+                // A close that the form turns down leaves the simulation running.
+                WithDialogs(Main.Close);
+                Assert.False(boris.WaitForExit(1000));
             }
             finally
             {
