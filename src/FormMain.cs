@@ -294,7 +294,7 @@ namespace ElriTor
                     procG4A.StartInfo.FileName = @"Unity\SELMO4Automation.exe";
                     // The panel handle is passed as -parentHWND, so the player builds its window
                     // inside m_pG4A. Reading Handle also forces the panel's handle to exist.
-                    procG4A.StartInfo.Arguments = @"-parentHWND " + m_pG4A.Handle.ToInt32() + " -screen-quality Very Low" + Environment.CommandLine;
+                    procG4A.StartInfo.Arguments = @"-parentHWND " + m_pG4A.Handle.ToInt32() + " -screen-quality \"Very Low\" " + Environment.CommandLine;
                     procG4A.StartInfo.UseShellExecute = true;
                     procG4A.StartInfo.CreateNoWindow = true;
                     procG4A.Start();
@@ -320,7 +320,7 @@ namespace ElriTor
                 if (procBoris == null)
                 {
                     // Initial Boris Window            
-                    procBoris = Process.Start(@"Boris\RTBoris.exe", @borisFile);
+                    procBoris = Process.Start(@"Boris\RTBoris.exe", "\"" + borisFile + "\"");
                     procBoris.WaitForInputIdle();
                     Thread.Sleep(100);
 
@@ -494,7 +494,7 @@ namespace ElriTor
                 // is swallowed so status output never interrupts loading.
                 if (string.IsNullOrEmpty(lblText))
                 {
-                    lblText = Program.FormStart.m_lblStatus.Text;
+                    lblText = Program.FormStart?.m_lblStatus.Text;
                 }
 
                 if (Program.FormStart != null)
@@ -555,8 +555,8 @@ namespace ElriTor
 
         private void m_btSetValueSnapshots_Click(object sender, EventArgs e)
         {
-            FormProcessSetValueFilesList fm = new FormProcessSetValueFilesList();
-            fm.ShowDialog();
+            using (FormProcessSetValueFilesList fm = new FormProcessSetValueFilesList())
+                fm.ShowDialog();
         }
 
         private void m_btTakeScreenshot_Click(object sender, EventArgs e)
@@ -568,14 +568,16 @@ namespace ElriTor
                     Directory.CreateDirectory(@"Screenshots\");
                 }
 
-                Image screen = Screenshots.TakeScreenshot(this);
                 // The name holds only the time of day in English format, e.g. 4:30:55 PM becomes
                 // "Screenshot_4.30.55 PM.png". Two shots in the same second get the same name.
-                screen.Save(@"Screenshots\" + "Screenshot_" + DateTime.Now.ToLongTimeString().Replace(":", ".") + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                using (Image screen = Screenshots.TakeScreenshot(this))
+                    screen.Save(@"Screenshots\" + "Screenshot_" + DateTime.Now.ToLongTimeString().Replace(":", ".") + ".png", System.Drawing.Imaging.ImageFormat.Png);
 
-                MessageBoxInfo msgBox = new MessageBoxInfo();
-                msgBox.Message = "Screenshot successfully saved under " + Environment.NewLine + Directory.GetCurrentDirectory() + @"\Screenshots";
-                msgBox.ShowDialog();
+                using (MessageBoxInfo msgBox = new MessageBoxInfo())
+                {
+                    msgBox.Message = "Screenshot successfully saved under " + Environment.NewLine + Directory.GetCurrentDirectory() + @"\Screenshots";
+                    msgBox.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
