@@ -109,9 +109,9 @@ namespace ElriTor
             m_vbGlobalAutoRelease.Variable = Variables.g_HMI_Pb_bAutomatikRelease;
             m_vbGlobalReset.Variable = Variables.g_HMI_Pb_bReset;
 
-            // The sequence-reset button is disabled through HMI_Pb_bAutomatikHand and writes the
+            // The sequence-reset button is disabled through g_HMI_Pb_bAutomatikHand and writes the
             // internal flag, which fans out in BSeqReset_ValueChanged.
-            m_vbGlobalSeqReset.VariableDisable = Variables.HMI_Pb_bAutomatikHand;
+            m_vbGlobalSeqReset.VariableDisable = Variables.g_HMI_Pb_bAutomatikHand;
             m_vbGlobalSeqReset.Variable = VariablesIntern.bSeqReset;
 
             VariablesIntern.bSeqReset.ValueChanged += BSeqReset_ValueChanged;

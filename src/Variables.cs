@@ -14,7 +14,7 @@ namespace ElriTor
         /// <summary>
         /// g_HMI_Pb_bAutomatikHand
         /// </summary>
-        public static ItemVariable HMI_Pb_bAutomatikHand; 
+        public static ItemVariable g_HMI_Pb_bAutomatikHand; 
 
         public static ItemVariable g_HMI_Pb_bAutomatikRelease; 
 
@@ -33,7 +33,7 @@ namespace ElriTor
         /// </summary>
         public static void Init(AdsController c, SelmoCreatorPlant plant)
         {
-            HMI_Pb_bAutomatikHand = new ItemAds(c, "GVL_Global_HMI.stHmiIf.xHmiAutoManMode", typeof(bool));
+            g_HMI_Pb_bAutomatikHand = new ItemAds(c, "GVL_Global_HMI.stHmiIf.xHmiAutoManMode", typeof(bool));
             g_HMI_Pb_bAutomatikRelease = new ItemAds(c, "GVL_Global_HMI.stHmiIf.xHmiAutomaticRelease", typeof(bool));
             g_HMI_Pb_bReset = new ItemAds(c, "GVL_Global_HMI.stHmiIf.xHmiFaultReset", typeof(bool));
 
@@ -58,7 +58,7 @@ namespace ElriTor
         /// </summary>
         public static void Init(OpcController c, SelmoCreatorPlant plant)
         {
-            HMI_Pb_bAutomatikHand = new ItemOpc(c, "GVL_Global_HMI.stHmiIf.xHmiAutoManMode");
+            g_HMI_Pb_bAutomatikHand = new ItemOpc(c, "GVL_Global_HMI.stHmiIf.xHmiAutoManMode");
             g_HMI_Pb_bAutomatikRelease = new ItemOpc(c, "GVL_Global_HMI.stHmiIf.xHmiAutomaticRelease");
             g_HMI_Pb_bReset = new ItemOpc(c, "GVL_Global_HMI.stHmiIf.xHmiFaultReset");
 
