@@ -38,7 +38,7 @@ namespace ElriTor
             this.panel11 = new System.Windows.Forms.Panel();
             this.m_pbLogo = new System.Windows.Forms.PictureBox();
             this.m_pPlantSettings = new System.Windows.Forms.Panel();
-            this.m_bP = new System.Windows.Forms.Panel();
+            this.m_pSettingsButton = new System.Windows.Forms.Panel();
             this.m_pSettings = new System.Windows.Forms.Panel();
             this.m_vbGlobalAutoRelease = new Selmo.Core.Controls.VarButtonTouch();
             this.panel1 = new System.Windows.Forms.Panel();
@@ -89,7 +89,7 @@ namespace ElriTor
             this.m_pTop.Controls.Add(this.panel11);
             this.m_pTop.Controls.Add(this.m_pbLogo);
             this.m_pTop.Controls.Add(this.m_pPlantSettings);
-            this.m_pTop.Controls.Add(this.m_bP);
+            this.m_pTop.Controls.Add(this.m_pSettingsButton);
             this.m_pTop.Dock = System.Windows.Forms.DockStyle.Top;
             this.m_pTop.Location = new System.Drawing.Point(0, 0);
             this.m_pTop.Name = "m_pTop";
@@ -188,18 +188,18 @@ namespace ElriTor
             this.m_pPlantSettings.TabIndex = 39;
             this.m_pPlantSettings.Click += new System.EventHandler(this.m_pPlantSettings_Click);
             // 
-            // m_bP
+            // m_pSettingsButton
             // 
-            this.m_bP.BackColor = System.Drawing.Color.Silver;
-            this.m_bP.BackgroundImage = global::ElriTor.Properties.Resources.settings_button;
-            this.m_bP.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-            this.m_bP.Dock = System.Windows.Forms.DockStyle.Right;
-            this.m_bP.Location = new System.Drawing.Point(1359, 0);
-            this.m_bP.Name = "m_bP";
-            this.m_bP.Padding = new System.Windows.Forms.Padding(3);
-            this.m_bP.Size = new System.Drawing.Size(60, 60);
-            this.m_bP.TabIndex = 33;
-            this.m_bP.Click += new System.EventHandler(this.m_bP_Click);
+            this.m_pSettingsButton.BackColor = System.Drawing.Color.Silver;
+            this.m_pSettingsButton.BackgroundImage = global::ElriTor.Properties.Resources.settings_button;
+            this.m_pSettingsButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+            this.m_pSettingsButton.Dock = System.Windows.Forms.DockStyle.Right;
+            this.m_pSettingsButton.Location = new System.Drawing.Point(1359, 0);
+            this.m_pSettingsButton.Name = "m_pSettingsButton";
+            this.m_pSettingsButton.Padding = new System.Windows.Forms.Padding(3);
+            this.m_pSettingsButton.Size = new System.Drawing.Size(60, 60);
+            this.m_pSettingsButton.TabIndex = 33;
+            this.m_pSettingsButton.Click += new System.EventHandler(this.m_pSettingsButton_Click);
             // 
             // m_pSettings
             // 
@@ -632,7 +632,7 @@ namespace ElriTor
         private System.Windows.Forms.Button m_btExit;
         private System.Windows.Forms.Panel panel12;
         private System.Windows.Forms.Button m_btMinimizeApp;
-        private System.Windows.Forms.Panel m_bP;
+        private System.Windows.Forms.Panel m_pSettingsButton;
         private Selmo.Core.Controls.VarButtonTouch m_vbGlobalAutoRelease;
         private System.Windows.Forms.Panel panel7;
         private Selmo.Core.Controls.VarButtonTouch m_vbGlobalReset;

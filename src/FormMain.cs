@@ -722,7 +722,7 @@ namespace ElriTor
         /// Only one side pane shows at a time. Opening settings hides parameters, and
         /// m_pPlantSettings_Click does the reverse.
         /// </summary>
-        private void m_bP_Click(object sender, EventArgs e)
+        private void m_pSettingsButton_Click(object sender, EventArgs e)
         {
             m_pSettings.Size = new Size(200, 100);
             m_pSettings.Visible = !m_pSettings.Visible;

@@ -153,7 +153,7 @@ namespace ElriTor.Tests
         /// </summary>
         private void Settings(string button, Action<Form> onDialog = null)
         {
-            Raise(Get<Panel>(Main, "m_bP"), "OnClick", EventArgs.Empty);
+            Raise(Get<Panel>(Main, "m_pSettingsButton"), "OnClick", EventArgs.Empty);
             WithDialogs(Get<Button>(Main, button).PerformClick, onDialog);
         }
     }

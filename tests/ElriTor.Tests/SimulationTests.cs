@@ -37,7 +37,7 @@ namespace ElriTor.Tests
                 Assert.Equal(pane.Handle.ToInt64(), Window(window).Item1);
                 // Opening the settings pane narrows the simulation pane.
                 int width = pane.Width;
-                Raise(Get<Panel>(Main, "m_bP"), "OnClick", EventArgs.Empty);
+                Raise(Get<Panel>(Main, "m_pSettingsButton"), "OnClick", EventArgs.Empty);
                 Assert.NotEqual(width, pane.Width);
                 Assert.Equal(Tuple.Create(pane.Handle.ToInt64(), pane.Width, pane.Height), Window(window));
             }

@@ -51,7 +51,7 @@ namespace ElriTor.Tests
             SelmoGlobalSettingsControl pane = Get<SelmoGlobalSettingsControl>(Main, "m_pParameters");
             Panel settings = Get<Panel>(Main, "m_pSettings");
 
-            Raise(Get<Panel>(Main, "m_bP"), "OnClick", EventArgs.Empty);
+            Raise(Get<Panel>(Main, "m_pSettingsButton"), "OnClick", EventArgs.Empty);
             Raise(Get<Panel>(Main, "m_pPlantSettings"), "OnClick", EventArgs.Empty);
             Assert.True(pane.Visible);
             Assert.False(settings.Visible);
@@ -66,7 +66,7 @@ namespace ElriTor.Tests
             Assert.Equal(1500.5, PlcValue("GVL_Parameters.stPlant.rDrillSpeed"));
             Assert.Equal(new[] { "ADS write: GVL_Parameters.stPlant.rDrillSpeed = 1500.5" }, Writes());
 
-            Raise(Get<Panel>(Main, "m_bP"), "OnClick", EventArgs.Empty);
+            Raise(Get<Panel>(Main, "m_pSettingsButton"), "OnClick", EventArgs.Empty);
             Assert.False(pane.Visible);
             Assert.True(settings.Visible);
         }
