@@ -57,7 +57,7 @@ namespace ElriTor
         [DllImport("user32.dll")]
         internal static extern bool EnumChildWindows(IntPtr hwnd, WindowEnumProc func, IntPtr lParam);
 
-        #region PowerBI
+        #region Window embedding
         [DllImport("user32", SetLastError = true)]
         public static extern IntPtr SetParent(IntPtr HWNDChild, IntPtr HWNDNewParent);
 
