@@ -600,7 +600,7 @@ namespace ElriTor
                     // minimum size.
                     button.AutoSize = true;
                     button.Size = new Size(80, 40);
-                    button.Font = new Font("Segoe UI", 14.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+                    button.Font = new Font("Segoe UI", 14.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
                     button.Text = SelmoCreatorProjectHandler.LoadedProject.SelmoCreatorPlants[0].HwZones[i].Name;
                     button.Dock = DockStyle.Left;
                     button.Click += new EventHandler(Button_Click);
@@ -634,7 +634,7 @@ namespace ElriTor
                     Button button = new Button();
                     button.AutoSize = true;
                     button.Size = new Size(80, 40);
-                    button.Font = new Font("Segoe UI", 14.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+                    button.Font = new Font("Segoe UI", 14.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
                     button.Text = SelmoCreatorProjectHandler.LoadedProject.GenerationSettings.WebViewButtonTitle;
                     button.Dock = DockStyle.Left;
                     button.Click += new EventHandler(ButtonWeb_Click);
